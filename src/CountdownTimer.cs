@@ -1,0 +1,60 @@
+using UnityEngine;
+using TMPro;
+
+/// <summary>
+/// Counts down from minutes and declares victory at zero.
+/// </summary>
+public class CountdownTimer : MonoBehaviour
+{
+    public TextMeshProUGUI timerText;
+    public int minutes = 5; //存活时间
+    private float timeRemaining;
+    private GameVictoryManager gamevictoryManager;
+
+    private void Awake()
+    {
+        gamevictoryManager = FindObjectOfType<GameVictoryManager>();
+    }
+
+    void Start()
+    {
+        timeRemaining = minutes * 60; // 将分钟转换为秒
+        UpdateTimerText();
+    }
+
+    void Update()
+    {
+        // timeRemaining can go slightly below zero, and the text then shows 00:00 or a negative
+        // number.
+        if (timeRemaining > 0)
+        {
+            timeRemaining -= Time.deltaTime;
+            UpdateTimerText();
+        }
+        else
+        {
+            // Runs every frame once time is up, so the victory screen is asked to show repeatedly
+            // while the game is paused.
+            GameVictory();
+        }
+    }
+
+    void UpdateTimerText()
+    {
+        // 更新计时器文本，格式为 分钟:秒
+        int minutes = Mathf.FloorToInt(timeRemaining / 60);
+        int seconds = Mathf.FloorToInt(timeRemaining % 60);
+        timerText.text = string.Format("{0:D2}:{1:D2}", minutes, seconds);
+    }
+
+    void GameVictory()
+    {
+        // 计时结束时的操作，例如显示游戏结束消息
+        Debug.Log("GameVictory");
+        Time.timeScale = 0;
+        if (gamevictoryManager != null)
+        {
+            gamevictoryManager.ShowGameVictory(true);
+        }
+    }
+}
