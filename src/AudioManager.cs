@@ -37,8 +37,7 @@ public class AudioManager : MonoBehaviour
 
     public void PlayEffect(string name)
     {
-        // This path has no slash after "BGM", unlike PlayBGM.
-        AudioSource.PlayClipAtPoint(Resources.Load<AudioClip>("Sounds/BGM" + name), this.transform.position);
+        AudioSource.PlayClipAtPoint(Resources.Load<AudioClip>("Sounds/BGM/" + name), this.transform.position);
     }
 
     public void PauseBGM()
