@@ -135,7 +135,9 @@ public static class Scenes
         var ui = new GameObject("UIController").AddComponent<UIController>();
         ui.ExperienceSlider = Child<Slider>("ExperienceSlider", canvas);
         ui.ExperienceText = Child<TextMeshProUGUI>("ExperienceText", canvas);
-        new GameObject("CountdownTimer").AddComponent<CountdownTimer>().timerText = Child<TextMeshProUGUI>("TimerText", canvas);
+        var timer = new GameObject("CountdownTimer").AddComponent<CountdownTimer>();
+        timer.timerText = Child<TextMeshProUGUI>("TimerText", canvas);
+        timer.timerText.text = "05:00";
 
         var game = new GameObject("GameManager");
         var restart = game.AddComponent<RestartManager>();
@@ -153,6 +155,7 @@ public static class Scenes
         var panel = new GameObject(name);
         panel.transform.SetParent(canvas.transform);
         foreach (var b in buttons) Child<Button>(b.name, panel).onClick.AddListener(b.click);
+        panel.SetActive(false);
         return panel;
     }
 }

@@ -33,8 +33,7 @@ public class CountdownTimer : MonoBehaviour
         }
         else
         {
-            // Runs every frame once time is up, so the victory screen is asked to show repeatedly
-            // while the game is paused.
+            // Runs once: GameVictory stops this timer, so it cannot stop time again after a restart.
             GameVictory();
         }
     }
@@ -52,6 +51,7 @@ public class CountdownTimer : MonoBehaviour
         // 计时结束时的操作，例如显示游戏结束消息
         Debug.Log("GameVictory");
         Time.timeScale = 0;
+        enabled = false;
         if (gamevictoryManager != null)
         {
             gamevictoryManager.ShowGameVictory(true);

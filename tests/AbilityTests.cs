@@ -30,6 +30,14 @@ public class AbilityTests : World
         Random.InitState(seed);
     }
 
+    /// <summary>A lucky click at (2, 0) that brings the ability's object about.</summary>
+    static GameObject Trigger(string name)
+    {
+        Lucky();
+        Press();
+        return Named(name + "(Clone)");
+    }
+
     static void Press()
     {
         Engine.MouseButton(true);
@@ -142,9 +150,7 @@ public class AbilityTests : World
         Frames(1);
         bubble.enabled = false;
         Run("move 1160 540");
-        Lucky();
-        Press();
-        var zone = Named("SpeedDownArea(Clone)");
+        var zone = Trigger("SpeedDownArea");
         Assert.Equal(2f, zone.transform.position.x, 2);
         Assert.Equal(0.6f, zone.transform.localScale.x, 3);
         Assert.Equal(0.85f, bubble.speed, 3);
@@ -168,9 +174,7 @@ public class AbilityTests : World
         Run("move 1160 540");
         var touching = Still("Mediumbubble", 3, 0);
         var apart = Still("Mediumbubble", 3.6f, 0);
-        Lucky();
-        Press();
-        var ball = Named("StabBall(Clone)");
+        var ball = Trigger("StabBall");
         Assert.Equal(2f, ball.transform.localScale.x);
         Assert.Equal(0, Logged("BubbleBase Death"));
         Wait(0.5f);
@@ -189,9 +193,7 @@ public class AbilityTests : World
         Run("move 1160 540");
         var inside = Still("Mediumbubble", 2.8f, 0.5f);
         var outside = Still("Mediumbubble", 4, 0);
-        Lucky();
-        Press();
-        var whirlpool = Named("Whirlpool(Clone)");
+        var whirlpool = Trigger("Whirlpool");
         Assert.Equal(2f, whirlpool.transform.localScale.x);
         Wait(1);
         var pull = inside.GetComponent<Rigidbody2D>().velocity;

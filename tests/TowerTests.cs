@@ -77,5 +77,9 @@ public class TowerTests : World
         Assert.Equal(0f, Time.timeScale);
         Assert.Contains(Commands.Screen(), l => l.StartsWith("ui Restart"));
         Assert.True(Named("GameOver").activeSelf && Named("Exit").activeInHierarchy);
+        Run("press Restart");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Null(Named("GameOver"));
+        Assert.Equal(10, Field<int>(Find<Tower>(), "currentHealth"));
     }
 }
