@@ -49,6 +49,18 @@ public class LevelTests : World
     }
 
     [Fact]
+    public void TheLevelStopsAtTheTablesLastRow()
+    {
+        Game();
+        ExperienceManager.Instance.AddExperience(5 * (1 + 2 + 3 + 4 + 5 + 6 + 7 + 8 + 9));
+        Assert.Equal("Level: 9", Find<UIController>().ExperienceText.text);
+        ExperienceManager.Instance.AddExperience(53);
+        Assert.Equal("Level: 9", Find<UIController>().ExperienceText.text);
+        Assert.Equal(3f, Slider.value);
+        Assert.Equal(50f, Slider.maxValue);
+    }
+
+    [Fact]
     public void PickingAnOfferUpgradesItClosesTheMenuAndLetsTimeRun()
     {
         Game();

@@ -30,6 +30,19 @@ public class PopTests : World
         Assert.True(bubble != null);
     }
 
+    [Fact]
+    public void ABubbleHitAgainWhilePoppingRewardsOnce()
+    {
+        Game();
+        Place("Mediumbubble", 3, 2);
+        Click(new Vector2(3, 2));
+        Click(new Vector2(3, 2));
+        Assert.Equal(1, Logged("BubbleBase Death"));
+        Assert.Equal(1f, Find<UIController>().ExperienceSlider.value);
+        Wait(0.35f);
+        Assert.Equal(2, Bubbles().Count);
+    }
+
     [Theory]
     [InlineData("Giantbubble", "LargeBubble(Clone)", typeof(BigBubble))]
     [InlineData("Bigbubble", "MediumBubble(Clone)", typeof(MediumBubble))]
