@@ -23,23 +23,23 @@ public static class Scenes
     {
         for (int type = 0; type < colours.Length; type++)
             foreach (var s in sizes)
-                Prefab("Prefabs/Bubble/" + s.size + "bubble" + colours[type], Bubble(s.size + "bubble" + colours[type], s.type, s.radius, type));
-        Prefab("Prefabs/Bubble/putong/NormalBubble", Bubble("NormalBubble", typeof(SmallBubble), 0.25f, 0));
-        Prefab("Prefabs/Bubble/putong/MediumBubble", Bubble("MediumBubble", typeof(MediumBubble), 0.4f, 0));
-        Prefab("Prefabs/Bubble/putong/LargeBubble", Bubble("LargeBubble", typeof(BigBubble), 0.6f, 0));
+                Engine.RegisterPrefab("Prefabs/Bubble/" + s.size + "bubble" + colours[type], Bubble(s.size + "bubble" + colours[type], s.type, s.radius, type));
+        Engine.RegisterPrefab("Prefabs/Bubble/putong/NormalBubble", Bubble("NormalBubble", typeof(SmallBubble), 0.25f, 0));
+        Engine.RegisterPrefab("Prefabs/Bubble/putong/MediumBubble", Bubble("MediumBubble", typeof(MediumBubble), 0.4f, 0));
+        Engine.RegisterPrefab("Prefabs/Bubble/putong/LargeBubble", Bubble("LargeBubble", typeof(BigBubble), 0.6f, 0));
 
         var explosion = new GameObject("VFX_Explosion");
         explosion.AddComponent<VFX_Explosion>();
         var particles = Child<ParticleSystem>("Particles", explosion);
         particles.main.duration = 1f;
-        Prefab("Prefabs/VFX_Explosion", explosion);
-        Prefab("Prefabs/red_DeathArea", Area<red_DeathArea>(1.5f).gameObject);
+        Engine.RegisterPrefab("Prefabs/VFX_Explosion", explosion);
+        Engine.RegisterPrefab("Prefabs/red_DeathArea", Area<red_DeathArea>(1.5f).gameObject);
         var point = new GameObject("CircleAttackPonit");
         point.AddComponent<CircleAttackPointController>().enemyLayer = LayerMask.GetMask("Default");
-        Prefab("Prefabs/CircleAttackPonit", point);
-        Prefab("Prefabs/SpeedDownArea", Area<SpeedDownArea>(1f).gameObject);
-        Prefab("Prefabs/StabBall", Area<StabBallController>(0.5f).gameObject);
-        Prefab("Prefabs/Whirlpool", Area<WhirlpoolController>(0.5f).gameObject);
+        Engine.RegisterPrefab("Prefabs/CircleAttackPonit", point);
+        Engine.RegisterPrefab("Prefabs/SpeedDownArea", Area<SpeedDownArea>(1f).gameObject);
+        Engine.RegisterPrefab("Prefabs/StabBall", Area<StabBallController>(0.5f).gameObject);
+        Engine.RegisterPrefab("Prefabs/Whirlpool", Area<WhirlpoolController>(0.5f).gameObject);
 
         Engine.RegisterScene("StartScene", StartScene);
         Engine.RegisterScene("SampleScene", SampleScene);
@@ -66,8 +66,6 @@ public static class Scenes
         circle.isTrigger = true;
         return go.AddComponent<T>();
     }
-
-    static void Prefab(string path, GameObject template) => Engine.RegisterPrefab(path, template);
 
     static T Child<T>(string name, GameObject parent) where T : Component
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 public class TowerTests : World
 {
-    static Image HealthBar => Find<Tower>().GetComponent<Tower>() is Tower t ? Field<Image>(t, "healthBar") : null;
+    static Image HealthBar => Field<Image>(Find<Tower>(), "healthBar");
 
     static GameObject Named(string name) => Engine.Objects.FirstOrDefault(g => g.name == name);
 
