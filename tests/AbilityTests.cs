@@ -6,8 +6,6 @@ using Xunit;
 
 public class AbilityTests : World
 {
-    static GameObject Named(string name) => Engine.Objects.FirstOrDefault(g => g.name == name);
-
     static void Upgrade(string ability, int levels = 1)
     {
         var manager = Find<CursorAbilityManager>();

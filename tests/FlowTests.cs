@@ -5,7 +5,6 @@ using Xunit;
 public class FlowTests : World
 {
     static string Timer => Find<CountdownTimer>().timerText.text;
-    static GameObject Named(string name) => Engine.Objects.FirstOrDefault(g => g.name == name);
     static AudioSource Music => AudioManager.Instance.GetComponent<AudioSource>();
 
     [Fact]

@@ -7,8 +7,6 @@ public class TowerTests : World
 {
     static Image HealthBar => Field<Image>(Find<Tower>(), "healthBar");
 
-    static GameObject Named(string name) => Engine.Objects.FirstOrDefault(g => g.name == name);
-
     [Fact]
     public void RedBubbleExplodesAndItsDeathAreaPopsTheNeighboursForATenthOfASecond()
     {

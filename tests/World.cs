@@ -59,6 +59,9 @@ public abstract class World
         Run(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", p.x, p.y));
     }
 
+    /// <summary>The active object of that name, or null.</summary>
+    protected static GameObject Named(string name) => Engine.Objects.FirstOrDefault(g => g.name == name);
+
     protected static List<GameObject> Bubbles() => Engine.Objects.Where(g => g.tag == "Bubble").ToList();
 
     protected static int Logged(string line) => Engine.log.Count(l => l == line);
