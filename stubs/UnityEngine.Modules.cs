@@ -88,8 +88,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask) =>
-            Engine.Live().Where(g => (layerMask & 1 << g.layer) != 0).SelectMany(g => g.components).OfType<Collider2D>()
-                .Where(c => c.enabled && c.Meets(point, radius)).ToArray();
+            Engine.Components<Collider2D>().Where(c => (layerMask & 1 << c.gameObject.layer) != 0 && c.enabled && c.Meets(point, radius)).ToArray();
     }
 
     public class Collider2D : Behaviour
