@@ -24,11 +24,10 @@ public class CountdownTimer : MonoBehaviour
 
     void Update()
     {
-        // timeRemaining can go slightly below zero, and the text then shows 00:00 or a negative
-        // number.
+        // timeRemaining stops at zero, so the text ends at 00:00.
         if (timeRemaining > 0)
         {
-            timeRemaining -= Time.deltaTime;
+            timeRemaining = Mathf.Max(0, timeRemaining - Time.deltaTime);
             UpdateTimerText();
         }
         else

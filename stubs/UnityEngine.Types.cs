@@ -77,6 +77,7 @@ namespace UnityEngine
         public static float Floor(float f) => (float)Math.Floor(f);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
         public static float Clamp01(float value) => Math.Clamp(value, 0f, 1f);
+        public static float Max(float a, float b) => Math.Max(a, b);
     }
 
     public static class Random

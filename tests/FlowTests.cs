@@ -29,6 +29,7 @@ public class FlowTests : World
         Assert.Null(Named("GameVictory"));
         Wait(0.2f);
         Assert.Equal(1, Logged("GameVictory"));
+        Assert.Equal("00:00", Timer);
         Assert.NotNull(Named("Exit"));
         Assert.Equal(0f, Time.timeScale);
         Run("press Restart");
