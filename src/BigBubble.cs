@@ -100,8 +100,7 @@ public class BigBubble : BubbleBase
             // The second copy is offset by 0.01 on x and y so the two are not stacked exactly.
             GameObject childBubble1 = Instantiate(prefab, a+new Vector3(0.01f, 0.01f,0), Quaternion.identity);
             Vector2 moveDirection2 = new Vector2(BubbleManager.instance.Position.x - a.x +0.01f, BubbleManager.instance.Position.y - a.y + 0.01f).normalized;
-            // Both copies receive moveDirection1; moveDirection2 is computed but not applied.
-            childBubble1.GetComponent<BubbleBase>().SetMoveDirection(moveDirection1);
+            childBubble1.GetComponent<BubbleBase>().SetMoveDirection(moveDirection2);
             childBubble1.GetComponent<BubbleBase>().GameObject=childBubble1;
         }
     }

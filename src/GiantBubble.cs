@@ -116,7 +116,7 @@ public class GiantBubble : BubbleBase
                 // A 0.01 offset keeps the two new bubbles from starting on exactly the same point.
                 GameObject newBubble2 = Instantiate(prefab2, currentPos + new Vector3(0.01f, 0.01f, 0f), Quaternion.identity);
                 Vector2 fd2 = new Vector2(BubbleManager.instance.Position.x - currentPos.x + 0.01f, BubbleManager.instance.Position.y - currentPos.y + 0.01f).normalized;
-                newBubble2.GetComponent<BubbleBase>().SetMoveDirection(fd1);
+                newBubble2.GetComponent<BubbleBase>().SetMoveDirection(fd2);
                 newBubble2.GetComponent<BubbleBase>().GameObject = newBubble2;
 
 

@@ -113,7 +113,7 @@ public class MediumBubble : BubbleBase
                 // The second copy is offset by 0.01 on x and y so the two do not spawn stacked.
                 GameObject newBubble2 = Instantiate(prefab2, currentPos + new Vector3(0.01f, 0.01f, 0f), Quaternion.identity);
                 Vector2 fd2 = new Vector2(BubbleManager.instance.Position.x - currentPos.x + 0.01f, BubbleManager.instance.Position.y - currentPos.y + 0.01f).normalized;
-                newBubble2.GetComponent<BubbleBase>().SetMoveDirection(fd1);
+                newBubble2.GetComponent<BubbleBase>().SetMoveDirection(fd2);
                 newBubble2.GetComponent<BubbleBase>().GameObject = newBubble2;
 
 

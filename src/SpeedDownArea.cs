@@ -38,11 +38,11 @@ public class SpeedDownArea : MonoBehaviour
         {
             bubblesInArea.Remove(bubble);            
             {
-                // Leaving resets to fixed per-type speeds (2 for MiniBubble, 1 for the rest)
-                // instead of undoing the multiplication.
+                // Leaving resets to each type's starting speeds (speed 2 for SmallBubble, speedtime 2
+                // for MiniBubble, 1 for the rest) instead of undoing the multiplication.
                 if(bubble is SmallBubble)
                 {
-                    bubble.speed = 1;
+                    bubble.speed = 2;
                     bubble.speedtime = 1;
                 }    
                 else if(bubble is BigBubble)
@@ -52,7 +52,7 @@ public class SpeedDownArea : MonoBehaviour
                 }    
                 else if(bubble is MiniBubble)
                 {
-                    bubble.speed = 2;
+                    bubble.speed = 1;
                     bubble.speedtime = 2;
                 }    
                 else if(bubble is GiantBubble)
@@ -79,7 +79,7 @@ public class SpeedDownArea : MonoBehaviour
             {
                 if (bubble is SmallBubble)
                 {
-                    bubble.speed = 1;
+                    bubble.speed = 2;
                     bubble.speedtime = 1;
                 }
                 else if (bubble is BigBubble)
@@ -89,7 +89,7 @@ public class SpeedDownArea : MonoBehaviour
                 }
                 else if (bubble is MiniBubble)
                 {
-                    bubble.speed = 2;
+                    bubble.speed = 1;
                     bubble.speedtime = 2;
                 }
                 else if (bubble is GiantBubble)

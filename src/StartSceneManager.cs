@@ -19,6 +19,7 @@ public class StartSceneManager : MonoBehaviour
     private Image startImage;
 
     Tween tween;
+    Coroutine playing;
 
     [SerializeField]
     private float fadeInTime = 1f;
@@ -110,7 +111,8 @@ public class StartSceneManager : MonoBehaviour
 
     public void StartButtonOnClick()
     {
-        StartCoroutine(PlayAnimation());
+        // A later drag while the intro plays starts no second run.
+        if (playing == null) playing = StartCoroutine(PlayAnimation());
     }
 
     IEnumerator PlayAnimation()

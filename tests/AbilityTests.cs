@@ -145,23 +145,30 @@ public class AbilityTests : World
         Game();
         Upgrade("SpeedDown");
         var bubble = Place("Mediumbubble", 2.7f, 0);
+        var small = Place("Smallbubble", 2.6f, 0);
+        var mini = Place("Minibubble", 2.6f, 0);
         Frames(1);
-        bubble.enabled = false;
+        bubble.enabled = small.enabled = mini.enabled = false;
         Run("move 1160 540");
         var zone = Trigger("SpeedDownArea");
         Assert.Equal(2f, zone.transform.position.x, 2);
         Assert.Equal(0.6f, zone.transform.localScale.x, 3);
         Assert.Equal(0.85f, bubble.speed, 3);
         Assert.Equal(0.85f, bubble.speedtime, 3);
-        bubble.transform.position = new Vector3(5, 0, 0);
+        Assert.Equal(1.7f, small.speed, 3);
+        bubble.transform.position = small.transform.position = mini.transform.position = new Vector3(5, 0, 0);
         Frames(1);
         Assert.Equal(1f, bubble.speed);
-        bubble.transform.position = new Vector3(2.7f, 0, 0);
+        Assert.Equal((2f, 1f), (small.speed, small.speedtime));
+        Assert.Equal((1f, 2f), (mini.speed, mini.speedtime));
+        bubble.transform.position = small.transform.position = mini.transform.position = new Vector3(2.7f, 0, 0);
         Frames(1);
         Assert.Equal(0.85f, bubble.speed, 3);
         Wait(3);
         Assert.Null(Named("SpeedDownArea(Clone)"));
         Assert.Equal(1f, bubble.speed);
+        Assert.Equal((2f, 1f), (small.speed, small.speedtime));
+        Assert.Equal((1f, 2f), (mini.speed, mini.speedtime));
     }
 
     [Fact]

@@ -29,6 +29,18 @@ public class TitleTests : World
     }
 
     [Fact]
+    public void ASecondLongDragDuringTheIntroLeavesItsTimingAlone()
+    {
+        var intro = Field<GameObject>(Find<StartSceneManager>(), "aniPanel").transform.Cast<Transform>().Select(t => t.GetComponent<Image>()).ToList();
+        Run("drag 400 500 900 500");
+        Wait(0.5f);
+        Run("drag 400 500 900 500");
+        Wait(4.1f);
+        Assert.InRange(intro[1].color.a, 0.1f, 0.9f);
+        Assert.Equal(1f, intro[0].color.a + intro[1].color.a, 1);
+    }
+
+    [Fact]
     public void ShortDragOnlyLogsItsDistance()
     {
         Run("drag 400 500 420 500", "wait 12");
