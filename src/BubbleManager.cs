@@ -62,7 +62,7 @@ public class BubbleManager : MonoBehaviour
         // The rate is corrected before spawning so the new tier applies in that same second.
         if (timer >= 1)
         {
-            CorrrctGenerateRate();
+            CorrectGenerateRate();
         }
         if (timer >= 1)
         {
@@ -256,7 +256,7 @@ public class BubbleManager : MonoBehaviour
     /// Tiers step by Time.time since startup: 0.6 below 60s, 1.7 from 60s, 2.5 from 120s, 3.1 from
     /// 180s, 3.6 from 240s and 4.2 from 300s. Each early return keeps the last tier set.
     /// </summary>
-    void CorrrctGenerateRate()
+    void CorrectGenerateRate()
     {
         if (Time.time < 60)
         {

@@ -26,7 +26,7 @@ public class CircleAttackPointController : MonoBehaviour
     private void Update()
     {
         // Movement runs before the click check, so the attack uses this frame's position.
-        CircleRorate();
+        CircleRotate();
 
         if (Input.GetMouseButtonDown(0))
         {
@@ -56,7 +56,7 @@ public class CircleAttackPointController : MonoBehaviour
         }
     }
 
-    private void CircleRorate()
+    private void CircleRotate()
     {
         Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         Vector2 mousePosition2D = new Vector2(mousePosition.x, mousePosition.y);

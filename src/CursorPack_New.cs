@@ -25,7 +25,7 @@ public class CursorAbility_CircleAttackPonit : CursorAbility
         maxLevel = 5;
 
         pointNum = 0;
-        // The capacity of 3 matches the cap checked in CreatAttackPoint.
+        // The capacity of 3 matches the cap checked in CreateAttackPoint.
         attackPoints = new List<GameObject>(3);
         circleRadius = 2f;
         attackRangeRadius = 0f;
@@ -47,7 +47,7 @@ public class CursorAbility_CircleAttackPonit : CursorAbility
         {
             case 0:
                 // Points are created at levels 1, 3 and 5, so the count goes 1, 2, 3.
-                CreatAttackPoint();
+                CreateAttackPoint();
                 currentLevel++;
                 Debug.Log("CircleAttackPonit Level 1");
                 break;
@@ -59,7 +59,7 @@ public class CursorAbility_CircleAttackPonit : CursorAbility
                 Debug.Log("CircleAttackPonit Level 2");
                 break;
             case 2:
-                CreatAttackPoint();
+                CreateAttackPoint();
                 currentLevel++;
                 Debug.Log("CircleAttackPonit Level 3");
                 break;
@@ -70,7 +70,7 @@ public class CursorAbility_CircleAttackPonit : CursorAbility
                 Debug.Log("CircleAttackPonit Level 4");
                 break;
             case 4:
-                CreatAttackPoint();
+                CreateAttackPoint();
                 currentLevel++;
                 Debug.Log("CircleAttackPonit Level 5");
                 break;
@@ -84,7 +84,7 @@ public class CursorAbility_CircleAttackPonit : CursorAbility
     /// Adds one point (while under three) and then respaces all of them from angle zero around the
     /// current cursor position.
     /// </summary>
-    private void CreatAttackPoint()
+    private void CreateAttackPoint()
     {
         if (pointNum < 3)
         {
@@ -370,9 +370,9 @@ public class CursorAbility_StabBall : CursorAbility
     private void ActivateAbility(CursorController cursor)
     {
         cursorController = cursor;
-        cursorController.OnAttackApplied += CreatStabBall;
+        cursorController.OnAttackApplied += CreateStabBall;
     }
-    private void CreatStabBall()
+    private void CreateStabBall()
     {
         if (Random.Range(0f, 1f) < triggerProbability)
         {
@@ -393,7 +393,7 @@ public class CursorAbility_StabBall : CursorAbility
     {
         if (cursorController != null)
         {
-            cursorController.OnAttackApplied -= CreatStabBall;
+            cursorController.OnAttackApplied -= CreateStabBall;
         }
     }
 }
@@ -467,9 +467,9 @@ public class CursorAbility_Whirlpool : CursorAbility
     private void ActivateAbility(CursorController cursor)
     {
         cursorController = cursor;
-        cursorController.OnAttackApplied += CreatWhirlpool;
+        cursorController.OnAttackApplied += CreateWhirlpool;
     }
-    private void CreatWhirlpool()
+    private void CreateWhirlpool()
     {
         if (cursorController == null)
         {
@@ -492,7 +492,7 @@ public class CursorAbility_Whirlpool : CursorAbility
     {
         if(cursorController != null)
         {
-            cursorController.OnAttackApplied -= CreatWhirlpool;
+            cursorController.OnAttackApplied -= CreateWhirlpool;
         }
     }
 }
