@@ -85,21 +85,21 @@ public class BigBubble : BubbleBase
             boom();
         }
         
-        Vector3 a = GameObject.transform.position;
+        Vector3 currentPos = GameObject.transform.position;
         Destroy(GameObject);
         // Splits only plain type 0 bubbles while fenlie is set.
         if (fenlie&&type==0)
         {
             GameObject prefab = Resources.Load<GameObject>("Prefabs/Bubble/putong/MediumBubble");
-            GameObject childBubble = Instantiate(prefab, a, Quaternion.identity);
-            Vector2 moveDirection1 = new Vector2(BubbleManager.instance.Position.x-a.x, BubbleManager.instance.Position.y-a.y).normalized;
+            GameObject childBubble = Instantiate(prefab, currentPos, Quaternion.identity);
+            Vector2 moveDirection1 = new Vector2(BubbleManager.instance.Position.x-currentPos.x, BubbleManager.instance.Position.y-currentPos.y).normalized;
             childBubble.GetComponent<BubbleBase>().SetMoveDirection(moveDirection1);
             childBubble.GetComponent<BubbleBase>().GameObject = childBubble;
 
             
             // The second copy is offset by 0.01 on x and y so the two are not stacked exactly.
-            GameObject childBubble1 = Instantiate(prefab, a+new Vector3(0.01f, 0.01f,0), Quaternion.identity);
-            Vector2 moveDirection2 = new Vector2(BubbleManager.instance.Position.x - a.x +0.01f, BubbleManager.instance.Position.y - a.y + 0.01f).normalized;
+            GameObject childBubble1 = Instantiate(prefab, currentPos+new Vector3(0.01f, 0.01f,0), Quaternion.identity);
+            Vector2 moveDirection2 = new Vector2(BubbleManager.instance.Position.x - currentPos.x +0.01f, BubbleManager.instance.Position.y - currentPos.y + 0.01f).normalized;
             childBubble1.GetComponent<BubbleBase>().SetMoveDirection(moveDirection2);
             childBubble1.GetComponent<BubbleBase>().GameObject=childBubble1;
         }

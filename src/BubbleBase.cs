@@ -98,9 +98,9 @@ public abstract class BubbleBase : MonoBehaviour
         GameObject particle = Instantiate(particlePrefab, this.GameObject.transform.position, Quaternion.identity);
 
         GameObject death=Resources.Load<GameObject>("Prefabs/red_DeathArea");
-        GameObject deathar= Instantiate(death, this.GameObject.transform.position, Quaternion.identity);
+        GameObject deathArea= Instantiate(death, this.GameObject.transform.position, Quaternion.identity);
         // The death area lasts only 0.1 seconds, so it acts as a short burst.
-        Destroy(deathar, 0.1f);
+        Destroy(deathArea, 0.1f);
 
     }
 }

@@ -108,9 +108,9 @@ public class CursorAbility_AttackAgain : CursorAbility
         ApplyAttack(randomPosition, attackRangeRadius);
     }
 
-    public void ApplyAttack(Vector2 postion, float radius)
+    public void ApplyAttack(Vector2 position, float radius)
     {
-        Collider2D[] hitColliders = Physics2D.OverlapCircleAll(postion, radius, enemyLayer);
+        Collider2D[] hitColliders = Physics2D.OverlapCircleAll(position, radius, enemyLayer);
         foreach (Collider2D c in hitColliders)
         {
             if (c.tag == "Bubble")
@@ -122,7 +122,7 @@ public class CursorAbility_AttackAgain : CursorAbility
                 }
             }
         }
-        DebugDrawCircle(postion, radius, Color.red, 1f);
+        DebugDrawCircle(position, radius, Color.red, 1f);
     }
 
     void DebugDrawCircle(Vector2 center, float radius, Color color, float duration)

@@ -79,9 +79,9 @@ public class CursorController : MonoBehaviour
         }
     }
 
-    private void ApplyAttack(Vector2 postion, float radius)
+    private void ApplyAttack(Vector2 position, float radius)
     {
-        Collider2D[] hitColliders = Physics2D.OverlapCircleAll(postion, radius, enemyLayer);
+        Collider2D[] hitColliders = Physics2D.OverlapCircleAll(position, radius, enemyLayer);
         foreach (Collider2D c in hitColliders)
         {
             if (c.tag == "Bubble")
@@ -100,7 +100,7 @@ public class CursorController : MonoBehaviour
                 }
             }
         }
-        DebugDrawCircle(postion, radius, Color.red, 1f);
+        DebugDrawCircle(position, radius, Color.red, 1f);
     }
 
     private void DebugDrawCircle(Vector2 center, float radius, Color color, float duration)

@@ -10,10 +10,10 @@ public class VFX_Explosion : MonoBehaviour
     {
         // duration becomes the longest main duration among the child particle systems, and never
         // drops below the inspector value.
-        foreach (Transform childTransfrom in transform)
+        foreach (Transform childTransform in transform)
         {
             // Every child must have a ParticleSystem.
-            float time = childTransfrom.GetComponent<ParticleSystem>().main.duration;
+            float time = childTransform.GetComponent<ParticleSystem>().main.duration;
             if(time > duration)
             {
                 duration = time;
