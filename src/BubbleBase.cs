@@ -19,7 +19,7 @@ public abstract class BubbleBase : MonoBehaviour
     public Vector2 moveDirection;
     public float rotationSpeed = 1f;
     private Vector2 randomMoveDirection;
-    private float randomMovef;
+    private float randomMoveMagnitude;
     private float timeOffset;
 
     private void Start()
@@ -41,13 +41,13 @@ public abstract class BubbleBase : MonoBehaviour
             randomMoveDirection = new Vector2(Random.Range(-1f, 1f), Random.Range(-1f, 1f)).normalized;
             // Offset size starts at 0 until this first fires, so a new bubble moves straight at
             // first.
-            randomMovef=Random.Range(0.01f, 0.1f); // 改变偏移大小
+            randomMoveMagnitude=Random.Range(0.01f, 0.1f); // 改变偏移大小
         }
 
         //自转
         transform.eulerAngles += new Vector3(0, 0, rotationSpeed * Time.deltaTime);
         //移动
-        transform.position += new Vector3((moveDirection.x * Random.Range(0.02f, 0.5f) * speedtime + randomMoveDirection.x * randomMovef * speed) * Time.deltaTime, (moveDirection.y * Random.Range(0.02f, 0.5f) * speedtime + randomMoveDirection.y * randomMovef * speed) * Time.deltaTime, 0);
+        transform.position += new Vector3((moveDirection.x * Random.Range(0.02f, 0.5f) * speedtime + randomMoveDirection.x * randomMoveMagnitude * speed) * Time.deltaTime, (moveDirection.y * Random.Range(0.02f, 0.5f) * speedtime + randomMoveDirection.y * randomMoveMagnitude * speed) * Time.deltaTime, 0);
     }
 
     public virtual void SetMoveDirection(Vector2 direction)

@@ -75,29 +75,29 @@ public class BubbleManager : MonoBehaviour
     void SpawnBubbles(float GenerateRate)
     {
         int num = 0;
-        int numof;
+        int bubbleType;
         float randomfloat= Random.Range(0f, 1f);
         // Picks one colour for the whole batch: 92% plain, 2% each for red, green, golden and
-        // blue. numof becomes the bubble type.
+        // blue.
         if (randomfloat < 0.92f)
         {
-            numof = 0;
+            bubbleType = 0;
         }
         else if(randomfloat < 0.94f)
         {
-            numof = 1;
+            bubbleType = 1;
         }
         else if (randomfloat < 0.96f)
         {
-            numof = 2;
+            bubbleType = 2;
         }
         else if (randomfloat < 0.98f)
         {
-            numof = 3;
+            bubbleType = 3;
         }
         else
         {
-            numof = 4;
+            bubbleType = 4;
         }
         
         // GenerateRate is an expected count per second. At 2.5 the fractional 0.5 gives a 50%
@@ -114,103 +114,103 @@ public class BubbleManager : MonoBehaviour
             {     
 
             float f = Random.Range(0f, 1f);
-            GameObject checkbubble = null;
-            switch (numof)
+            GameObject selectedBubble = null;
+            switch (bubbleType)
             {       
                 case 0:
                     // Size odds are Small 70%, Mini 10%, Medium 18% and Giant 2%.
                     if (f < 0.70f)
                     {
-                        checkbubble = Smallbubble;
+                        selectedBubble = Smallbubble;
                     }
                     else if(f < 0.80)
                     {
-                        checkbubble = Minibubble;
+                        selectedBubble = Minibubble;
                     }
                     else if(f < 0.98)
                     {
-                        checkbubble = Mediumbubble;
+                        selectedBubble = Mediumbubble;
                     }
                     else
                     {
-                        checkbubble = Giantbubble;
+                        selectedBubble = Giantbubble;
                     }
                     break;
                 case 1:
                     if (f < 0.70f)
                     {
-                        checkbubble = Smallbubble_red;
+                        selectedBubble = Smallbubble_red;
                     }
                     else if (f < 0.80)
                     {
-                        checkbubble = Minibubble_red;
+                        selectedBubble = Minibubble_red;
                     }
                     else if (f < 0.98)
                     {
-                        checkbubble = Mediumbubble_red;
+                        selectedBubble = Mediumbubble_red;
                     }
                     else
                     {
-                        checkbubble = Giantbubble_red;
+                        selectedBubble = Giantbubble_red;
                     }
                     break;
                 case 2:
                     if (f < 0.70f)
                     {
-                        checkbubble = Smallbubble_green;
+                        selectedBubble = Smallbubble_green;
                     }
                     else if (f < 0.80)
                     {
-                        checkbubble = Minibubble_green;
+                        selectedBubble = Minibubble_green;
                     }
                     else if (f < 0.98)
                     {
-                        checkbubble = Mediumbubble_green;
+                        selectedBubble = Mediumbubble_green;
                     }
                     else
                     {
-                        checkbubble = Giantbubble_green;
+                        selectedBubble = Giantbubble_green;
                     }
                     break;
                 case 3:
                     if (f < 0.70f)
                     {
-                        checkbubble = Smallbubble_golden;
+                        selectedBubble = Smallbubble_golden;
                     }
                     else if (f < 0.80)
                     {
-                        checkbubble = Minibubble_golden;
+                        selectedBubble = Minibubble_golden;
                     }
                     else if (f < 0.98)
                     {
-                        checkbubble = Mediumbubble_golden;
+                        selectedBubble = Mediumbubble_golden;
                     }
                     else
                     {
-                        checkbubble = Giantbubble_golden;
+                        selectedBubble = Giantbubble_golden;
                     }
                     break;
                 case 4:
 
                     if (f < 0.70f)
                     {
-                        checkbubble = Smallbubble_blue;
+                        selectedBubble = Smallbubble_blue;
                     }
                     else if (f < 0.80)
                     {
-                        checkbubble = Minibubble_blue;
+                        selectedBubble = Minibubble_blue;
                     }
                     else if (f < 0.98)
                     {
-                        checkbubble = Mediumbubble_blue;
+                        selectedBubble = Mediumbubble_blue;
                     }
                     else
                     {
-                        checkbubble = Giantbubble_blue;
+                        selectedBubble = Giantbubble_blue;
                     }
                     break;
                 default:
-                    checkbubble = Smallbubble;
+                    selectedBubble = Smallbubble;
                     break;
 
             }
@@ -220,19 +220,19 @@ public class BubbleManager : MonoBehaviour
             float ran = Random.Range(0f, 1f);
             if (ran < 0.25f)
             {
-                Generate(-12, -9.5f, -7, 7, checkbubble, numof);
+                Generate(-12, -9.5f, -7, 7, selectedBubble, bubbleType);
             }
             else if (ran < 0.5f)
             {
-                Generate(9.5f, 12, -7, 7, checkbubble, numof);
+                Generate(9.5f, 12, -7, 7, selectedBubble, bubbleType);
             }
             else if (ran < 0.75f)
             {
-                Generate(-12, 12, 5.3f, 6.8f, checkbubble, numof);
+                Generate(-12, 12, 5.3f, 6.8f, selectedBubble, bubbleType);
             }
             else
             {
-                Generate(-12, 12, -6.8f, -5.3f, checkbubble, numof);
+                Generate(-12, 12, -6.8f, -5.3f, selectedBubble, bubbleType);
             }
 
         }

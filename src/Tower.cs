@@ -55,7 +55,7 @@ public class Tower : MonoBehaviour
     {
         // 处理生命值变化的逻辑
         currentHealth += HealthChange;
-        healthBar.fillAmount = (float)currentHealth / (float)maxHealth;
+        healthBar.fillAmount = (float)currentHealth / maxHealth;
         if(currentHealth > maxHealth)
         {
             currentHealth = maxHealth;
